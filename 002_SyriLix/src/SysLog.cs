@@ -29,9 +29,8 @@ namespace SyriLix
             {
                 // CodeBase is a file URI, so it goes through Uri.LocalPath to get a file-system
                 // path; the logs end up next to the assembly.
-                Uri uri = new Uri(Path.GetDirectoryName(
-                            Assembly.GetAssembly(typeof(SysLog)).CodeBase));
-                String localPathUri = uri.LocalPath;
+                Uri uri = new Uri(Assembly.GetAssembly(typeof(SysLog)).CodeBase);
+                String localPathUri = Path.GetDirectoryName(uri.LocalPath);
                 String file = localPathUri + Path.DirectorySeparatorChar + "SyriLix.log";
                 String output = getDate() + ":" + program + ":" + text;
                 Console.Out.WriteLine(output);
@@ -55,9 +54,8 @@ namespace SyriLix
             {
                 if (Debug)
                 {
-                    Uri uri = new Uri(Path.GetDirectoryName(
-                                Assembly.GetAssembly(typeof(SysLog)).CodeBase));
-                    String localPathUri = uri.LocalPath;
+                    Uri uri = new Uri(Assembly.GetAssembly(typeof(SysLog)).CodeBase);
+                    String localPathUri = Path.GetDirectoryName(uri.LocalPath);
                     String file = localPathUri + Path.DirectorySeparatorChar + "SyriLixDebug.log";
                     String output = getDate() + ":" + program + ":" + text;
                     // Appendera logg i loggfilen
