@@ -36,7 +36,7 @@ namespace Example
             }
             object result = method.Invoke(new SyriLixMethods(), values);
 
-            if (result is IEnumerable<string> list && !(result is string))
+            if (result is IEnumerable<string> list)
             {
                 foreach (string s in list)
                 {

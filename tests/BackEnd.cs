@@ -117,6 +117,24 @@ namespace Tests
             Exec("INSERT INTO PAUTOMAT VALUES (:p0, :p1, :p2, :p3, :p4, :p5, :p6)", id, mynt, kort, multi, utanBoknapp, utanAngknapp, myntslag);
         }
 
+        protected static AppLv AppLv(string lvPassword)
+        {
+            return new AppLv(Address, "selravex", lvPassword, 1, "SELRAVEX", "SELRAVEX", "selravex");
+        }
+
+        /// <summary>
+        /// Creates the meter's feature in LV on the caller's thread, as createFeatureThread does on its worker.
+        /// </summary>
+        protected static void Create(string panr, string easting = "152790,5", string northing = "6579870,25", string lvPassword = "lv-hemligt")
+        {
+            AppLv(lvPassword).featureCreate(false, easting, northing, "Parkeringsautomat", "202405020000", panr, "D", "Hornsgatan 12", true, "1", "1", "0", "0", "1", "1,2,5");
+        }
+
+        protected static object ObjectId(string panr)
+        {
+            return Exec("SELECT PMONTAGE_OBJECTID FROM PMONTAGE WHERE PMONTAGE_PANR = :p0", panr);
+        }
+
         protected static string Attribute(XElement feature, string name)
         {
             return feature.Descendants().Where(e => e.Name.LocalName == "AttributeValue" && e.Elements().First(c => c.Name.LocalName == "AttributeName").Value == name)

@@ -16,24 +16,9 @@ namespace Tests
             Install(1, 6579870.25, 152790.5, 1, "D");
         }
 
-        private static object objectId(string panr)
-        {
-            return Exec("SELECT PMONTAGE_OBJECTID FROM PMONTAGE WHERE PMONTAGE_PANR = :p0", panr);
-        }
-
         private static object logRows()
         {
             return Exec("SELECT COUNT(*) FROM PMONTAGE_LV");
-        }
-
-        private static AppLv appLv(string lvPassword)
-        {
-            return new AppLv(Address, "selravex", lvPassword, 1, "SELRAVEX", "SELRAVEX", "selravex");
-        }
-
-        private static void create(AppLv lv, string panr, string easting, string northing)
-        {
-            lv.featureCreate(false, easting, northing, "Parkeringsautomat", "202405020000", panr, "D", "Hornsgatan 12", true, "1", "1", "0", "0", "1", "1,2,5");
         }
 
         private void update(string sObjectId, string status)
@@ -45,10 +30,10 @@ namespace Tests
         public void CreateFeatureThreadPutsTheMeterIntoLvAndItsObjectIdIntoPmontage()
         {
             _methods.createFeatureThread("152790.5", "6579870.25", "202405020000", "101", "D", "Hornsgatan 12", true, "1", "1", "0", "0", "1", "1,2,5");
-            WaitFor(() => (long)objectId("101") != 0 && (long)logRows() == 0);
+            WaitFor(() => (long)ObjectId("101") != 0 && (long)logRows() == 0);
 
             XElement feature = Lv.Features.Values.Single();
-            Assert.Equal((long)objectId("101"), Lv.Features.Keys.Single());
+            Assert.Equal((long)ObjectId("101"), Lv.Features.Keys.Single());
             Assert.Equal(0L, logRows());
             Assert.Equal(new[] { "101", "I Drift", "Hornsgatan 12", "1001" },
                          new[] { Attribute(feature, "Montagenummer"), Attribute(feature, "Status"), Attribute(feature, "Adressbeskrivning"), LinkOf(feature) });
@@ -57,20 +42,20 @@ namespace Tests
         [Fact]
         public void UpdateFeatureGivesTheFeatureNewAttributesAndLink()
         {
-            create(appLv("lv-hemligt"), "101", "152790,5", "6579870,25");
+            Create("101");
             int id = Lv.Features.Keys.Single();
             update(id.ToString(), "F");
 
             XElement feature = Lv.Features[id];
             Assert.Equal(new[] { "Felanmäld", "Götgatan 20", "1003" }, new[] { Attribute(feature, "Status"), Attribute(feature, "Adressbeskrivning"), LinkOf(feature) });
-            Assert.Equal((long)id, objectId("101"));
+            Assert.Equal((long)id, ObjectId("101"));
             Assert.Equal(0L, logRows());
         }
 
         [Fact]
         public void DataUpdateFeatureUpdatesFromTheDatabase()
         {
-            create(appLv("lv-hemligt"), "101", "152790,5", "6579870,25");
+            Create("101");
             Exec("INSERT INTO PMSTATUS VALUES (19, 1, :p0)", "K");
             Exec("UPDATE PMONTAGE SET PMONTAGE_ADRESS1 = :p0", "Hornsgatan 14");
             _methods.dataUpdateFeature("101");
@@ -83,7 +68,7 @@ namespace Tests
         [Fact]
         public void DeleteFeatureRemovesTheFeatureOfARemovedMeterOnly()
         {
-            create(appLv("lv-hemligt"), "101", "152790,5", "6579870,25");
+            Create("101");
             _methods.deleteFeature("101");
             Assert.Single(Lv.Features);
             Assert.Contains("*** FEL - AVBRYTER *** Oracle:Kan ej läsa PMONTAGE för deleted feature:101", Log);
@@ -101,7 +86,7 @@ namespace Tests
             Assert.Contains(":Selravex:Utdata till loggen", Log);
 
             _methods.setDebug(false);
-            create(appLv("lv-hemligt"), "101", "152790,5", "6579870,25");
+            Create("101");
             Assert.Equal("", DebugLog);
             _methods.setDebug(true);
             update(Lv.Features.Keys.Single().ToString(), "D");
@@ -114,7 +99,7 @@ namespace Tests
         public void CreateFeatureThreadTakesTheFallbackPointForMissingCoordinates(string easting, string northing)
         {
             _methods.createFeatureThread(easting, northing, "202405020000", "101", "D", "Hornsgatan 12", true, "1", "1", "0", "0", "1", "1,2,5");
-            WaitFor(() => (long)objectId("101") != 0 && (long)logRows() == 0);
+            WaitFor(() => (long)ObjectId("101") != 0 && (long)logRows() == 0);
 
             // 152775, 6579900 lies beside Hornsgatan's first link.
             Assert.Equal("1001", LinkOf(Lv.Features.Values.Single()));
@@ -123,13 +108,13 @@ namespace Tests
         [Fact]
         public void ACreateThatFailsInLvLeavesItsLogRow()
         {
-            create(appLv("lv-hemligt"), "101", "160000", "6590000");
+            Create("101", "160000", "6590000");
             Assert.Contains("*** FEL - AVBRYTER *** LV:Skapa feature misslyckades feature:101:LV Hittar inte en länk (inom 100 m)", Log);
-            create(appLv("fel"), "101", "152790,5", "6579870,25");
+            Create("101", lvPassword: "fel");
             Assert.Contains("*** FEL - AVBRYTER *** LV:Inloggning misslyckades feature:101", Log);
 
             Assert.Empty(Lv.Features);
-            Assert.Equal(0L, objectId("101"));
+            Assert.Equal(0L, ObjectId("101"));
             Assert.Equal(1L, Exec("SELECT LV_SKAPAD FROM PMONTAGE_LV WHERE PMONTAGE_PANR = :p0", "101"));
         }
 
@@ -137,7 +122,7 @@ namespace Tests
         public void AMissingDatabaseAbortsBeforeLv()
         {
             File.Delete(DbFile);
-            create(appLv("lv-hemligt"), "101", "152790,5", "6579870,25");
+            Create("101");
             _methods.dataUpdateFeature("101");
             _methods.deleteFeature("101");
             Assert.Equal(3, Log.Split(new[] { "*** FEL - AVBRYTER *** Oracle:Inloggning misslyckades" }, 0).Length - 1);
@@ -147,7 +132,7 @@ namespace Tests
         [Fact]
         public void UpdateFeatureWithAnEmptyOrUnknownObjectIdChangesNothing()
         {
-            create(appLv("lv-hemligt"), "101", "152790,5", "6579870,25");
+            Create("101");
             int id = Lv.Features.Keys.Single();
             update("", "F");
             update((id + 1).ToString(), "F");

@@ -12,9 +12,8 @@ namespace Tests
 
         private int createFeature(string panr)
         {
-            new AppLv(Address, "selravex", "lv-hemligt", 1, "SELRAVEX", "SELRAVEX", "selravex")
-                .featureCreate(false, "152790,5", "6579870,25", "Parkeringsautomat", "202405020000", panr, "D", "Gata", true, "1", "1", "0", "0", "0", "5");
-            return (int)(long)Exec("SELECT PMONTAGE_OBJECTID FROM PMONTAGE WHERE PMONTAGE_PANR = :p0", panr);
+            Create(panr);
+            return (int)(long)ObjectId(panr);
         }
 
         [Fact]
@@ -69,7 +68,7 @@ namespace Tests
         [Fact]
         public void AWrongLvPasswordGivesNothingAndLogsTheFailedLogin()
         {
-            AppLv lv = new AppLv(Address, "selravex", "fel", 1, "SELRAVEX", "SELRAVEX", "selravex");
+            AppLv lv = AppLv("fel");
             Assert.Empty(lv.getAllStreetNames());
             Assert.Equal("", lv.getEastingNorthingFromAddress("Hornsgatan", "12"));
             Assert.Equal("", lv.getLinksForStreetName("Hornsgatan"));
