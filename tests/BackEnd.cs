@@ -135,12 +135,6 @@ namespace Tests
             return Exec("SELECT PMONTAGE_OBJECTID FROM PMONTAGE WHERE PMONTAGE_PANR = :p0", panr);
         }
 
-        protected static string Attribute(XElement feature, string name)
-        {
-            return feature.Descendants().Where(e => e.Name.LocalName == "AttributeValue" && e.Elements().First(c => c.Name.LocalName == "AttributeName").Value == name)
-                .Select(e => e.Elements().First(c => c.Name.LocalName == "Value").Value).FirstOrDefault();
-        }
-
         protected static string LinkOf(XElement feature)
         {
             return feature.Descendants().First(e => e.Name.LocalName == "LinkId").Value;

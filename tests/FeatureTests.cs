@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
+using LvWS;
 using SyriLix;
 using Xunit;
 
@@ -36,7 +37,7 @@ namespace Tests
             Assert.Equal((long)ObjectId("101"), Lv.Features.Keys.Single());
             Assert.Equal(0L, logRows());
             Assert.Equal(new[] { "101", "I Drift", "Hornsgatan 12", "1001" },
-                         new[] { Attribute(feature, "Montagenummer"), Attribute(feature, "Status"), Attribute(feature, "Adressbeskrivning"), LinkOf(feature) });
+                         new[] { LvServer.attribute(feature, "Montagenummer"), LvServer.attribute(feature, "Status"), LvServer.attribute(feature, "Adressbeskrivning"), LinkOf(feature) });
         }
 
         [Fact]
@@ -47,7 +48,7 @@ namespace Tests
             update(id.ToString(), "F");
 
             XElement feature = Lv.Features[id];
-            Assert.Equal(new[] { "Felanmäld", "Götgatan 20", "1003" }, new[] { Attribute(feature, "Status"), Attribute(feature, "Adressbeskrivning"), LinkOf(feature) });
+            Assert.Equal(new[] { "Felanmäld", "Götgatan 20", "1003" }, new[] { LvServer.attribute(feature, "Status"), LvServer.attribute(feature, "Adressbeskrivning"), LinkOf(feature) });
             Assert.Equal((long)id, ObjectId("101"));
             Assert.Equal(0L, logRows());
         }
@@ -61,7 +62,7 @@ namespace Tests
             _methods.dataUpdateFeature("101");
 
             XElement feature = Lv.Features.Values.Single();
-            Assert.Equal(new[] { "KortAvst", "Hornsgatan 14", "1" }, new[] { Attribute(feature, "Status"), Attribute(feature, "Adressbeskrivning"), Attribute(feature, "Boendeknapp") });
+            Assert.Equal(new[] { "KortAvst", "Hornsgatan 14", "1" }, new[] { LvServer.attribute(feature, "Status"), LvServer.attribute(feature, "Adressbeskrivning"), LvServer.attribute(feature, "Boendeknapp") });
             Assert.Equal(0L, logRows());
         }
 
@@ -137,7 +138,7 @@ namespace Tests
             update("", "F");
             update((id + 1).ToString(), "F");
 
-            Assert.Equal("I Drift", Attribute(Lv.Features[id], "Status"));
+            Assert.Equal("I Drift", LvServer.attribute(Lv.Features[id], "Status"));
             Assert.Contains("LV Hittar ej feature, parameter sObjectId är tom för sMontPaNr: 101", Log);
             Assert.Contains("LV Hittar ej feature för sObjectId: " + (id + 1), Log);
             Assert.Equal(1L, Exec("SELECT LV_UPPDATERAD FROM PMONTAGE_LV WHERE PMONTAGE_PANR = :p0", "101"));
@@ -152,8 +153,8 @@ namespace Tests
             {
                 XElement feature = XElement.Parse(new WsXML().create("Parkeringsautomat", "202405020000", "101", letters[i], "Gata", i % 2 == 0,
                                                                      "1", "1", "0", "1", "0", "5", "1001", "0.5", "Left", "3"));
-                Assert.Equal(names[i], Attribute(feature, "Status"));
-                Assert.Equal(i % 2 == 0 ? "1" : null, Attribute(feature, "Boendeknapp"));
+                Assert.Equal(names[i], LvServer.attribute(feature, "Status"));
+                Assert.Equal(i % 2 == 0 ? "1" : "", LvServer.attribute(feature, "Boendeknapp"));
                 Assert.Equal("-1", feature.Elements().First().Value);
             }
         }

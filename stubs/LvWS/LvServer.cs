@@ -119,6 +119,8 @@ namespace LvWS
         {
             Func<string, string> arg = name => (string)call.Elements().FirstOrDefault(e => e.Name.LocalName == name);
             Func<string, double> num = name => double.Parse(arg(name), CultureInfo.InvariantCulture);
+            // The links of the asked traffic types whose street name matches the pattern.
+            Func<IEnumerable<Link>> streetLinks = () => _links.Where(l => (l.Mask & int.Parse(arg("trafficTypes"))) != 0 && like(l.Name, arg("streetNamePattern")));
             if (op == "Login")
             {
                 if (arg("userName") != _user[1] || arg("password") != _user[2])
@@ -135,7 +137,7 @@ namespace LvWS
             switch (op)
             {
                 case "GetNearestLinks":
-                    return root(_links.Where(l => (l.Mask & int.Parse(arg("trafficTypes"))) != 0 && like(l.Name, arg("streetNamePattern")))
+                    return root(streetLinks()
                         .Select(l => new { Link = l, Projection = l.project(num("easting"), num("northing")) })
                         .Where(x => x.Projection.Distance <= num("maxDistance"))
                         .OrderBy(x => x.Projection.Distance).Take(int.Parse(arg("maxNrOfResults")))
@@ -206,7 +208,7 @@ namespace LvWS
                         .Select(a => el("Address", el("Municipality", a[0]), el("PostalArea", a[1]), el("PostalCode", a[2]),
                                         el("StreetName", a[3]), el("StreetNum", a[4]), el("WKT", "POINT (" + a[5] + ")"))));
                 default: // GetLinksForStreetName
-                    return root(_links.Where(l => (l.Mask & int.Parse(arg("trafficTypes"))) != 0 && like(l.Name, arg("streetNamePattern")))
+                    return root(streetLinks()
                         .Take(int.Parse(arg("maxNrOfResults"))).Select(l => el("Link", el("LinkId", l.Id), el("Name", l.Name))));
             }
         }
@@ -234,7 +236,7 @@ namespace LvWS
         /// <summary>
         /// The value of a feature's attribute, found by its AttributeName; "" when the feature has none.
         /// </summary>
-        private static string attribute(XElement feature, string name)
+        public static string attribute(XElement feature, string name)
         {
             return feature.Descendants().Where(e => e.Name.LocalName == "AttributeValue" && child(e, "AttributeName") == name)
                 .Select(e => child(e, "Value")).FirstOrDefault() ?? "";
