@@ -76,6 +76,8 @@ namespace Tests
             Assert.Equal(new object[] { "103", false, false, false, "78" },
                 new object[] { log[1].getsMontPaNr(), log[1].getlvSkapad(), log[1].getlvUppdaterad(), log[1].getlvRaderad(), log[1].getlvRaderadObjectId() });
 
+            Assert.True(_ora.close());
+            Assert.True(_ora.open());
             Assert.True(_ora.deleteAllPMONTAGE_LV());
             Assert.Empty(_ora.selectAllPMONTAGE_LV());
             Assert.False(_ora.deleteAllPMONTAGE_LV());

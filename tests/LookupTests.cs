@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using SyriLix;
 using Xunit;
 
@@ -25,6 +26,8 @@ namespace Tests
             int id = createFeature("102");
             Assert.Equal(id.ToString(), _methods.getFeatureObjectId("102"));
             Assert.Equal("", _methods.getFeatureObjectId("103"));
+            Create("101&102");
+            Assert.Equal(Lv.Features.Keys.Max().ToString(), _methods.getFeatureObjectId("101&102"));
             Assert.Contains("*** FEL - AVBRYTER *** LV:Hämta feature id misslyckades", Log);
         }
 

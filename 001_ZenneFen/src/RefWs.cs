@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Security;
 using System.Xml;
 using ZenneFen.ServiceReferenceLv;
 
@@ -341,19 +342,18 @@ namespace ZenneFen
     {
       string xml = @"<?xml version=""1.0"" encoding=""utf-8"" ?>";
       xml += @"<FeatureSearchCondition xmlns=""http://www.ellatra.se/LvWS/"" xmlns:xsi=""http://www.w3.org/2001/XMLSchema-instance"" xsi:schemaLocation=""http://www.ellatra.se/LvWS/ FeatureSearchCondition.xsd"">";
-      // Names and values are inserted unescaped, so quotes or angle brackets in them break the
-      // XML.
-      xml += @"<FeatureCondition FeatureTypeName=""" + featureTypeName + @""">";
+      // Names and values are escaped, so quotes, ampersands or angle brackets in them stay text.
+      xml += @"<FeatureCondition FeatureTypeName=""" + SecurityElement.Escape(featureTypeName) + @""">";
       xml += @"<AttributeConditions BinaryOperator=""AND"">";
       // For a null or empty value the condition flips to notequals empty, which matches every
       // feature with a nonempty attribute.
       if (string.IsNullOrEmpty(value))
       {
-        xml += @"<AttributeValueCondition AttributeName=""" + attributeName + @""" RelationalOperator=""notequals"" Value=""" + value + @""" Negating=""false""/>";
+        xml += @"<AttributeValueCondition AttributeName=""" + SecurityElement.Escape(attributeName) + @""" RelationalOperator=""notequals"" Value=""" + SecurityElement.Escape(value) + @""" Negating=""false""/>";
       }
       else
       {
-        xml += @"<AttributeValueCondition AttributeName=""" + attributeName + @""" RelationalOperator=""equals"" Value=""" + value + @""" Negating=""false""/>";
+        xml += @"<AttributeValueCondition AttributeName=""" + SecurityElement.Escape(attributeName) + @""" RelationalOperator=""equals"" Value=""" + SecurityElement.Escape(value) + @""" Negating=""false""/>";
       }
       xml += @"</AttributeConditions>";
       xml += @"</FeatureCondition>";

@@ -46,6 +46,15 @@ namespace SyriLix
             _workerCreate.DoWork += new DoWorkEventHandler(_workerCreate_DoWork);
             _workerUpdate.DoWork += new DoWorkEventHandler(_workerUpdate_DoWork);
             _workerDelete.DoWork += new DoWorkEventHandler(_workerDelete_DoWork);
+            _workerCreate.RunWorkerCompleted += new RunWorkerCompletedEventHandler(_worker_RunWorkerCompleted);
+            _workerUpdate.RunWorkerCompleted += new RunWorkerCompletedEventHandler(_worker_RunWorkerCompleted);
+            _workerDelete.RunWorkerCompleted += new RunWorkerCompletedEventHandler(_worker_RunWorkerCompleted);
+        }
+
+        private void _worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            if (e.Error != null)
+                output("*** FEL - AVBRYTER *** " + e.Error.Message);
         }
 
         /// <summary>
@@ -61,8 +70,8 @@ namespace SyriLix
 
         /// <summary>
         /// With asynch false the work runs on the calling thread and blocks until done. With asynch
-        /// true it runs on the create worker, and any exception it raises ends up in the worker's
-        /// completion result, where nothing here reads it.
+        /// true it runs on the create worker, and any exception it raises is logged when the worker
+        /// completes.
         /// </summary>
         public void featureCreate(bool asynch,
           string sEasting, 

@@ -49,6 +49,7 @@ namespace SyriLix
             {
                 _oraCon.Close();
                 _oraCon.Dispose();
+                _oraCon = null;
             }
         }
 
