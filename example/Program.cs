@@ -53,11 +53,17 @@ namespace Example
     }
 
     /// <summary>
-    /// Counts the asynchronous operations started under it and not yet completed.
+    /// Counts the asynchronous operations started under it and not yet completed. A worker's completion
+    /// is run on the worker's own thread, before the worker reports its end.
     /// </summary>
     public class WorkerContext : SynchronizationContext
     {
         private int _running;
+
+        public override void Post(SendOrPostCallback d, object state)
+        {
+            d(state);
+        }
 
         public override void OperationStarted()
         {
