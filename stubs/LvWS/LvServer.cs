@@ -121,6 +121,8 @@ namespace LvWS
             Func<string, double> num = name => double.Parse(arg(name), CultureInfo.InvariantCulture);
             // The links of the asked traffic types whose street name matches the pattern.
             Func<IEnumerable<Link>> streetLinks = () => _links.Where(l => (l.Mask & int.Parse(arg("trafficTypes"))) != 0 && like(l.Name, arg("streetNamePattern")));
+            // The addresses whose fields, in order, match the patterns in the named arguments.
+            Func<string[], IEnumerable<string[]>> addresses = names => _addresses.Where(a => names.Select((name, i) => like(a[i], arg(name))).All(m => m));
             if (op == "Login")
             {
                 if (arg("userName") != _user[1] || arg("password") != _user[2])
@@ -198,13 +200,10 @@ namespace LvWS
                         return root(hits.Select(f => el("Feature", el("ObjectId", f.Key), el("FeatureTypeName", type))));
                     }
                 case "GetStreetNames":
-                    return root(_addresses.Where(a => like(a[0], arg("optionalMunicipality")) && like(a[1], arg("optionalPostalArea"))
-                                                      && like(a[2], arg("optionalPostalCode")) && like(a[3], arg("streetNamePattern")))
+                    return root(addresses(new[] { "optionalMunicipality", "optionalPostalArea", "optionalPostalCode", "streetNamePattern" })
                         .Select(a => a[3]).Distinct().OrderBy(s => s).Select(s => el("Street", el("StreetName", s))));
                 case "GetAddresses":
-                    return root(_addresses.Where(a => like(a[0], arg("municipalityPattern")) && like(a[1], arg("postalAreaPattern"))
-                                                      && like(a[2], arg("postalCodePattern")) && like(a[3], arg("streetNamePattern"))
-                                                      && like(a[4], arg("streetNumPattern")))
+                    return root(addresses(new[] { "municipalityPattern", "postalAreaPattern", "postalCodePattern", "streetNamePattern", "streetNumPattern" })
                         .Select(a => el("Address", el("Municipality", a[0]), el("PostalArea", a[1]), el("PostalCode", a[2]),
                                         el("StreetName", a[3]), el("StreetNum", a[4]), el("WKT", "POINT (" + a[5] + ")"))));
                 default: // GetLinksForStreetName
