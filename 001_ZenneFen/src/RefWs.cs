@@ -20,7 +20,7 @@ namespace ZenneFen
     /// <summary>
     /// Passed as the srid in Login for every session this class opens.
     /// </summary>
-    private const int REFID = -1;
+    private const int SRID = -1;
 
     /// <summary>
     /// Null means the last call succeeded; each public call resets it before doing anything else.
@@ -85,7 +85,7 @@ namespace ZenneFen
     /// </summary>
     private void login(string LvUsername, string LvPassword, int LvScopeId)
     {
-      int srid = REFID;
+      int srid = SRID;
 
       // Any exception here propagates out of the constructor, leaving no usable instance.
       XmlNode node = _client.Login(LvUsername, LvPassword, LvScopeId, srid);
