@@ -356,17 +356,17 @@ namespace SyriLix
             string hasCard = "";
             string hasCash = "";
             string hasCashCard = "";
-            string hasNoButtonCheckIn = "";
-            string hasNoButtonCheckOut = "";
-            string hasCoin = "";
+            string hasResidentButton = "";
+            string hasUndoButton = "";
+            string coinTypes = "";
             string objectid = "";
 
             typ = "Parkeringsautomat";
             hasCard = "0";
             hasCash = "0";
             hasCashCard = "0";
-            hasNoButtonCheckIn = "0";
-            hasNoButtonCheckOut = "0";
+            hasResidentButton = "0";
+            hasUndoButton = "0";
 
             visable = true;
 
@@ -411,25 +411,25 @@ namespace SyriLix
             }
             if (!reader.IsDBNull(reader.GetOrdinal("PAUTOMAT_UTAN_BOKNAPP")))
             {
-                // A value of 0 or below marks the meter as having no check-in button. A NULL value
-                // leaves the flag at "0".
+                // The column says the meter is without the resident button, so a value of 0 or
+                // below means it has one. A NULL value leaves the flag at "0".
                 if (Convert.ToInt32(reader.GetValue(reader.GetOrdinal("PAUTOMAT_UTAN_BOKNAPP")).ToString()) < 1)
                 {
-                    hasNoButtonCheckIn = "1";
+                    hasResidentButton = "1";
                 }
             }
             if (!reader.IsDBNull(reader.GetOrdinal("PAUTOMAT_UTAN_ANGKNAPP")))
             {
                 if (Convert.ToInt32(reader.GetValue(reader.GetOrdinal("PAUTOMAT_UTAN_ANGKNAPP")).ToString()) < 1)
                 {
-                    hasNoButtonCheckOut = "1";
+                    hasUndoButton = "1";
                 }
             }
             // The coin type value is passed on as it is, with no conversion, and stays empty when
             // the column is NULL.
             if (!reader.IsDBNull(reader.GetOrdinal("PAUTOMAT_MYNTSLAG")))
             {
-                hasCoin = reader.GetValue(reader.GetOrdinal("PAUTOMAT_MYNTSLAG")).ToString();
+                coinTypes = reader.GetValue(reader.GetOrdinal("PAUTOMAT_MYNTSLAG")).ToString();
             }
 
             // Dashes are removed, the first 8 characters are kept and "0000" is appended. For
@@ -446,12 +446,12 @@ namespace SyriLix
                 time_gmt += "0000";
             }
 
-            return new RefParam(objectid, x, y, typ, time_gmt, id, status, adress, visable, hasCard, hasCash, hasCashCard, hasNoButtonCheckIn, hasNoButtonCheckOut, hasCoin);
+            return new RefParam(objectid, x, y, typ, time_gmt, id, status, adress, visable, hasCard, hasCash, hasCashCard, hasResidentButton, hasUndoButton, coinTypes);
         }
 
         /// <summary>
         /// Used for installations without a meter. The query here has no PAUTOMAT columns, so every
-        /// payment flag stays "0", hasCoin stays empty, and visable is false.
+        /// payment flag stays "0", coinTypes stays empty, and visable is false.
         /// </summary>
         private RefParam getPMONTAGEParamNoAutomat(OracleDataReader reader)
         {
@@ -466,9 +466,9 @@ namespace SyriLix
             string hasCard = "0";
             string hasCash = "0";
             string hasCashCard = "0";
-            string hasNoButtonCheckIn = "0";
-            string hasNoButtonCheckOut = "0";
-            string hasCoin = "";
+            string hasResidentButton = "0";
+            string hasUndoButton = "0";
+            string coinTypes = "";
             string objectid = "";
 
             typ = "Parkeringsautomat";
@@ -492,7 +492,7 @@ namespace SyriLix
                 time_gmt += "0000";
             }
 
-            return new RefParam(objectid, x, y, typ, time_gmt, id, status, adress, visable, hasCard, hasCash, hasCashCard, hasNoButtonCheckIn, hasNoButtonCheckOut, hasCoin);
+            return new RefParam(objectid, x, y, typ, time_gmt, id, status, adress, visable, hasCard, hasCash, hasCashCard, hasResidentButton, hasUndoButton, coinTypes);
         }
 
         /// <summary>
