@@ -558,9 +558,8 @@ namespace SyriLix
                         }
                     }
                 }
-                catch (Exception e)
+                catch (Exception)
                 {
-                    string ls_error = e.Message;
                 }
             }
 
@@ -684,9 +683,8 @@ namespace SyriLix
                         }
                     }
                 }
-                catch (Exception e)
+                catch (Exception)
                 {
-                    string ls_error = e.Message;
                 }
             }
 
@@ -764,7 +762,7 @@ namespace SyriLix
 
         /// <summary>
         /// Returns every log row. A row that fails to map is still added, as a default RefLog with
-        /// Error set. The RefStatus created in the loop is never passed anywhere.
+        /// Error set.
         /// </summary>
         public List<RefLog> selectAllPMONTAGE_LV()
         {
@@ -776,7 +774,6 @@ namespace SyriLix
 
             while (readerBil.Read())
             {
-                RefStatus s = new RefStatus();
                 RefLog b = new RefLog();
 
                 try
@@ -833,9 +830,8 @@ namespace SyriLix
                         hasAutomat = true;
                     }
                 }
-                catch (Exception e)
+                catch (Exception)
                 {
-                    string ls_error = e.Message;
                 }
             }
 
@@ -924,9 +920,8 @@ namespace SyriLix
                         hasAutomat = true;
                     }
                 }
-                catch (Exception e)
+                catch (Exception)
                 {
-                    string ls_error = e.Message;
                 }
             }
 
